@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class checkPoint : MonoBehaviour {
+    [HideInInspector]
+    public static Transform lastCheckPoint = null;
+    void OnTriggerEnter(Collider col) {
+        if(col.gameObject.tag == "Player") {
+            lastCheckPoint = base.transform;
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using UnityEngine;
+
+public class explodingTank : MonoBehaviour {
+    public float heath = 10.0f;
+    Transform mesh;
+    ParticleSystem explosion;
+    SphereCollider damageAreaCollider;
+
+    void Awake() {
+        mesh = transform.Search("mesh");
+        explosion = transform.Search("explosion").GetComponent<ParticleSystem>();
+        damageAreaCollider = transform.GetComponent<SphereCollider>();
+    }
+
+    void Update() {
+        // Once health runs out, the damage sphere grows by 0.1 per frame up to radius 3, and
+        // objects entering it take the blast.
+        if(heath <= 0 && damageAreaCollider.radius <= 3) {
+            if(!explosion.isPlaying) {
+                explosion.Stop();
+                explosion.Play();
+            }
+
+            damageAreaCollider.radius += 0.1f;
+
+            // Destroy only schedules removal. Repeat calls while the sphere grows do no harm
+            // before the object goes.
+            Destroy(mesh.gameObject, 0.1f);
+            Destroy(this.gameObject, 1.0f);
+        }
+    }
+    
+    void OnTriggerEnter(Collider col) {
+        Rigidbody rb = col.GetComponent<Rigidbody>();
+
+        if(rb != null) {
+            // The push and damage fall as the radius grows. At radius 1 the damage is 100, at
+            // radius 2 it is 50.
+            rb.AddForceAtPosition(transform.position * 60000 / damageAreaCollider.radius, (rb.position - transform.position));
+        
+            PlayerHealth l_ThisPlayerHealth = col.GetComponent<PlayerHealth>();
+            if(null != l_ThisPlayerHealth) {
+                l_ThisPlayerHealth.TakeDamage((int)(100 / damageAreaCollider.radius));
+            }
+
+            EnemyBase l_EnemyBase = col.GetComponent<EnemyBase>();
+            if(null != l_EnemyBase) {
+                l_EnemyBase.TakeDamage((int)(100 / damageAreaCollider.radius), col.transform.position);
+            }
+        }
+    }
+
+    public void TakeDamage(float damage, Vector3 point) {
+        heath -= damage;
+    }
+}

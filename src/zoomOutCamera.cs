@@ -1,0 +1,34 @@
+using UnityEngine;
+/// <summary>
+/// Zoom camera depending on the player proximity
+/// </summary>
+public class zoomOutCamera : MonoBehaviour {
+	private GameObject m_player;
+	public float maxZoomDistance;
+	public float minZoomDistance;
+	public float distanceToZoomOut;
+
+	void Awake()
+	{
+		m_player = GameObject.FindGameObjectWithTag ("Player");
+	}
+
+	void Update(){
+		// Camera.current can be null outside of rendering, so the frame is skipped then.
+		if (null == Camera.current) {
+			return;
+		}
+		float playerCameraDistance = Vector3.Distance (transform.position, m_player.transform.position);		
+		// Field of view moves 0.5 degrees per frame and can pass its limit by one step, because
+		// the check happens before the change.
+		if(playerCameraDistance < distanceToZoomOut) {//player is close
+			if(Camera.current.fieldOfView <= maxZoomDistance){
+				Camera.current.fieldOfView += 0.5f;
+			}
+		}
+		else { //player is far away
+			if(Camera.current.fieldOfView >= minZoomDistance)
+				Camera.current.fieldOfView -= 0.5f;			
+		}
+	}
+}
