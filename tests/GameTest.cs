@@ -22,6 +22,8 @@ public abstract class GameTest : IDisposable
         checkPoint.lastCheckPoint = null;
         FacebookLoginPopup.popupTimerStart = false;
         Facebook.Unity.FB.Reset();
+        // The menu's gameConfigFile sets these before any level is played.
+        gameConfigFile.UpdateDifficultyLevel();
         Scenes.Register();
     }
 

@@ -197,6 +197,8 @@ namespace UnityEngine
 
         public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 
+        public static GameObject Find(string name) { return EngineHost.Objects.FirstOrDefault(go => go.name == name && go.activeInHierarchy); }
+
         /// <summary>Calls the named method on every script of this object, as the engine does.</summary>
         public void SendMessage(string methodName, object value)
         {
