@@ -3,12 +3,15 @@ using UnityEngine;
 public class Stormtrooper : EnemyNonShooter
 {
     public MoveEffect m_moveEffect = new MoveEffect();
+    public HitEffect m_hitEffect = new HitEffect();
 
     public override void Awake()
     {
         base.Awake();
         m_moveEffect.m_attachedObject = this.gameObject.transform;
         m_moveEffectList.Add(m_moveEffect);
+        m_hitEffect.m_attachedObject = this.gameObject.transform;
+        m_hitEffectList.Add(m_hitEffect);
         // This is a minimum of 0.5 seconds between contact hits, enforced by EnemyNonShooter.
         m_AttackRate = 0.5f;
         m_attackDamage = gameConfigFile.meleEnemyStormtrooperDamage;

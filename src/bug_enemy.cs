@@ -3,6 +3,7 @@ using UnityEngine;
 public class bug_enemy : EnemyNonShooter
 {
     public MoveEffect m_moveEffect = new MoveEffect();
+    public HitEffect m_hitEffect = new HitEffect();
     [HideInInspector]
     public float attackDistance = 1;
     public override void Awake()
@@ -10,6 +11,8 @@ public class bug_enemy : EnemyNonShooter
         base.Awake();
         m_moveEffect.m_attachedObject = this.gameObject.transform;
         m_moveEffectList.Add(m_moveEffect);
+        m_hitEffect.m_attachedObject = this.gameObject.transform;
+        m_hitEffectList.Add(m_hitEffect);
         m_attackDamage = gameConfigFile.meleEnemyBugDamage;
         m_startingHealth = gameConfigFile.meleEnemyBugLife;
         m_currentHealth = gameConfigFile.meleEnemyBugLife;

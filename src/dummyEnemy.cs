@@ -6,6 +6,7 @@ using UnityEngine;
 public class dummyEnemy : EnemyNonShooter
 {
 	public MoveEffect m_moveEffect = new MoveEffect();
+	public HitEffect m_hitEffect = new HitEffect();
 
     /// <summary>
     /// Initializes a dummy enemy
@@ -20,6 +21,8 @@ public class dummyEnemy : EnemyNonShooter
 		// The dummy takes a move effect, no attack, one health and zero speed, so any hit kills
 		// it.
 		m_moveEffectList.Add(m_moveEffect);
+		m_hitEffect.m_attachedObject = this.gameObject.transform;
+		m_hitEffectList.Add(m_hitEffect);
 		m_AttackRate = 0f;
 		m_attackDamage = 0;
 		m_startingHealth = 1;
