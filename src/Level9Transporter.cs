@@ -27,7 +27,7 @@ public class Level9Transporter : MonoBehaviour {
         
         // The player counts as aboard when it is parented under this transform, which
         // movingPlatform does on contact.
-        if(transporterPathFollower.stopAtPoint == 1 && transform.Search("Player").gameObject != null) {
+        if(transporterPathFollower.stopAtPoint == 1 && transform.Search("Player") != null) {
             // The platform script is disabled so the player stays parented while the platform
             // carries on to later points.
             GetComponent<movingPlatform>().enabled = false;

@@ -132,12 +132,12 @@ public class endLevel : MonoBehaviour {
 
     private void calculateGameStats(){
 
-        // Shows the value before incrementing, so the label ends one below the true count. The
-        // loop stops only on an exact match with the total.
+        // Counts up by one per step and shows the new value, so the label ends on the true count.
+        // The loop stops only on an exact match with the total.
         if(enemyKilledCounter!=SceneLevelController.mLevelStats.enemyKilled){ 
                 
-            enemyKilledText.text="Enemy killed:"+enemyKilledCounter.ToString();
             enemyKilledCounter++;
+            enemyKilledText.text="Enemy killed:"+enemyKilledCounter.ToString();
             
         }else{
             
@@ -146,8 +146,8 @@ public class endLevel : MonoBehaviour {
             
         if(coinsCollectedCounter!=SceneLevelController.mLevelStats.level_collectedCoins){
                 
-            coinsColectedText.text="Coins collected:"+coinsCollectedCounter.ToString();
             coinsCollectedCounter++;
+            coinsColectedText.text="Coins collected:"+coinsCollectedCounter.ToString();
             
         }else{
             
