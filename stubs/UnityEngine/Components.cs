@@ -22,7 +22,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { m_bools[name] = value; }
         public bool GetBool(string name) { bool v; return m_bools.TryGetValue(name, out v) && v; }
         public void SetTrigger(string name) { m_bools[name] = true; }
-        public void ResetTrigger(string name) { m_bools[name] = false; }
         public void SetInteger(string name, int value) { m_ints[name] = value; }
         public int GetInteger(string name) { int v; return m_ints.TryGetValue(name, out v) ? v : 0; }
         public bool IsInTransition(int layerIndex) { return false; }

@@ -170,11 +170,6 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner)
-        {
-            foreach (Coroutine co in s_coroutines) if (co.m_owner == (object)owner) co.m_done = true;
-        }
-
         static void Advance(Coroutine co)
         {
             while (co.m_stack.Count > 0)
@@ -283,7 +278,6 @@ namespace UnityEngine
         public static float timeSinceLevelLoad { get; internal set; }
         public static float timeScale = 1f;
         public static int frameCount { get; private set; }
-        public static float fixedDeltaTime { get { return EngineHost.FrameTime; } }
 
         internal static void Advance(float dt) { time += dt; timeSinceLevelLoad += dt; frameCount++; }
 
@@ -341,8 +335,6 @@ namespace UnityEngine
         static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
 
         public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
-        public static int touchCount { get { return s_touches.Length; } }
-        public static Touch GetTouch(int index) { return s_touches[index]; }
         public static bool GetKey(KeyCode key) { return s_keys.Contains(key); }
         public static float GetAxis(string axisName) { float v; return s_axes.TryGetValue(axisName, out v) ? v : 0f; }
 

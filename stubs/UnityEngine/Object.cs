@@ -36,8 +36,6 @@ namespace UnityEngine
             return Cloner.Instantiate(original, position, rotation);
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Instantiate(original, null, null); }
-
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
         /// <summary>Takes effect at the end of the frame, or once the delay has passed.</summary>
@@ -113,8 +111,6 @@ namespace UnityEngine
             if (value) EngineHost.AwakeTree(this);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         internal void MakeRect()
         {
             if (m_transform is RectTransform) return;
@@ -147,13 +143,6 @@ namespace UnityEngine
             foreach (Component c in m_components) if (c is T t) return t;
             return default(T);
         }
-
-        public Component GetComponent(Type type)
-        {
-            return m_components.FirstOrDefault(c => type.IsInstanceOfType(c));
-        }
-
-        public T[] GetComponents<T>() { return m_components.OfType<T>().ToArray(); }
 
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
@@ -195,8 +184,6 @@ namespace UnityEngine
             return EngineHost.Objects.FirstOrDefault(go => go.tag == tag && go.activeInHierarchy);
         }
 
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
         public static GameObject Find(string name) { return EngineHost.Objects.FirstOrDefault(go => go.name == name && go.activeInHierarchy); }
 
         /// <summary>Calls the named method on every script of this object, as the engine does.</summary>
@@ -214,10 +201,7 @@ namespace UnityEngine
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-        public bool CompareTag(string t) { return gameObject.tag == t; }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
@@ -242,13 +226,7 @@ namespace UnityEngine
 
         /// <summary>Runs the routine at once up to its first yield; the engine resumes it each frame.</summary>
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
-
-        public void StopAllCoroutines() { EngineHost.StopCoroutines(this); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
-
-    public enum Space { World, Self }
 
     public class Transform : Component
     {
@@ -305,7 +283,6 @@ namespace UnityEngine
 
         public int childCount { get { return m_children.Count; } }
         public Transform GetChild(int index) { return m_children[index]; }
-        public Transform root { get { return m_parent == null ? this : m_parent.root; } }
 
         /// <summary>A direct child by name; a path "a/b" goes down level by level.</summary>
         public Transform Find(string n)
@@ -324,7 +301,7 @@ namespace UnityEngine
         public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
         public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value.Normalized(); } }
         public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
-        public Vector3 localEulerAngles { get { return m_localRotation.eulerAngles; } set { m_localRotation = Quaternion.Euler(value); } }
+        public Vector3 localEulerAngles { get { return m_localRotation.eulerAngles; } }
 
         public Vector3 lossyScale
         {
@@ -349,34 +326,23 @@ namespace UnityEngine
             set { m_localRotation = m_parent == null ? value.Normalized() : (Quaternion.Inverse(m_parent.rotation) * value).Normalized(); }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
 
         public void LookAt(Transform target) { LookAt(target.position); }
         public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
 
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position += relativeTo == Space.Self ? rotation * translation : translation;
-        }
+        /// <summary>Moves along the object's own axes.</summary>
+        public void Translate(Vector3 translation) { position += rotation * translation; }
 
         public void Rotate(float xAngle, float yAngle, float zAngle) { localRotation = m_localRotation * Quaternion.Euler(xAngle, yAngle, zAngle); }
-        public void Rotate(Vector3 eulers) { Rotate(eulers.x, eulers.y, eulers.z); }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
             Quaternion q = Quaternion.AngleAxis(angle, axis);
             position = point + q * (position - point);
             rotation = q * rotation;
-        }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.m_parent) if (t == p) return true;
-            return false;
         }
     }
 
