@@ -89,6 +89,7 @@ public class EnemyBase : MonoBehaviour
         if (transform.Search("dieExplosion") == null)
         {
             GameObject explosionPref = (GameObject)Instantiate(Resources.Load("Prefabs/fire/die_explosion"));
+            explosionPref.name = "dieExplosion";
             explosionPref.transform.parent = transform;
             m_die_explosion = explosionPref.GetComponent<ParticleSystem>();
         }
