@@ -359,9 +359,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class HideInInspector : Attribute { }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute { }
-
     public class YieldInstruction { }
 
     public sealed class WaitForSeconds : YieldInstruction
