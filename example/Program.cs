@@ -11,7 +11,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Program
 {
-    static readonly (string name, GUNTYPE type)[] GunsForSale = { ("RocketGun", GUNTYPE.ROKET_GUN), ("GatlingGun", GUNTYPE.GATLING_GUN), ("DiskGun", GUNTYPE.DISK_GUN) };
+    static readonly (string name, GUNTYPE type, int price)[] GunsForSale = { ("RocketGun", GUNTYPE.ROKET_GUN, 250), ("GatlingGun", GUNTYPE.GATLING_GUN, 100), ("DiskGun", GUNTYPE.DISK_GUN, 100) };
 
     static Character User { get { return Persistence.currentProfiles.user; } }
 
@@ -47,11 +47,13 @@ public static class Program
         Console.WriteLine("Options: " + string.Join(", ", ui.Search("OptionsMenu").GetComponentsInChildren<Text>().Where(t => t.text.StartsWith("√")).Select(t => t.text)));
 
         BuyPannel panel = ui.Search("BuyPannel").GetComponent<BuyPannel>();
-        (string name, GUNTYPE type) gun = GunsForSale.First(g => !User.availableGuns.Contains((int)g.type));
-        Offer(ui, panel, gun.name, (int)gun.type, 300);
-        panel.BuyGun();
-        Report(ui, panel);
-        Offer(ui, panel, "Mine", (int)ITEMTYPE.MINE_ITEM, 50);
+        foreach ((string name, GUNTYPE type, int price) gun in GunsForSale.Where(g => !User.availableGuns.Contains((int)g.type)).Take(1))
+        {
+            Offer(ui, panel, gun.name, (int)gun.type, gun.price);
+            panel.BuyGun();
+            Report(ui, panel);
+        }
+        Offer(ui, panel, "Mine", (int)ITEMTYPE.MINE_ITEM, 30);
         panel.BuyItem();
         Report(ui, panel);
         Offer(ui, panel, "PlasmaGun", (int)GUNTYPE.PLASMA_GUN, 2000);
