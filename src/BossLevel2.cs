@@ -53,8 +53,7 @@ public class BossLevel2 : EnemyShooter {
 		base.Update ();
 			
 		if(m_isDead) {
-			// Speed is restored while dead, overriding the zero set in Death.
-			moovingPath.speed = m_enemyMoveSpeed;
+			moovingPath.speed = 0;
 			return;
 		}
 		

@@ -137,10 +137,14 @@ public class BossLevel6 : EnemyShooter
     {
         endLevelDoor.GetComponent<Door>().isLoked = false;
         // Tells the player the exit is now open.
-        messageBox.messageText.text = "Door opened";
+        messageBox.setText("Door opened");
         base.Death();
         gun1.Stop();
         gun2.Stop();
+        gun3.Stop();
+        gun4.Stop();
+        gun5.Stop();
+        gun6.Stop();
         // Stops the shot sound so it does not keep playing after death.
         gunAudio.Stop();
     }

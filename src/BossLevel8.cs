@@ -48,8 +48,7 @@ public class BossLevel8 : EnemyShooter
         base.Update();
         if (m_isDead)
         {
-            // After death the path speed is set to the move speed, which is 1.
-            moovingPath.speed = m_enemyMoveSpeed;
+            moovingPath.speed = 0;
             return;
         }
 

@@ -220,9 +220,9 @@ public class InGameUIController : MonoBehaviour
 
                     if (Persistence.currentProfiles.user.availableItems[activeItem].Value <= 0)
                     {
-                        // A spent item is removed and the selection moves on; the next index wraps
-                        // if it runs past the end.
-                        Persistence.currentProfiles.user.availableItems.RemoveAt(activeItem);
+                        // A spent item is removed and the selection lands on the item that slid into
+                        // its slot; the index wraps if it runs past the end.
+                        Persistence.currentProfiles.user.availableItems.RemoveAt(activeItem--);
                         nextPlayerItem();
 
                     }
@@ -233,7 +233,7 @@ public class InGameUIController : MonoBehaviour
                                      Persistence.currentProfiles.user.availableItems[activeItem].Value - 1);
                     if (Persistence.currentProfiles.user.availableItems[activeItem].Value <= 0)
                     {
-                        Persistence.currentProfiles.user.availableItems.RemoveAt(activeItem);
+                        Persistence.currentProfiles.user.availableItems.RemoveAt(activeItem--);
                         nextPlayerItem();
                     }
                     // The boost is applied even when this use was the last one.
@@ -252,7 +252,7 @@ public class InGameUIController : MonoBehaviour
 
                     if (Persistence.currentProfiles.user.availableItems[activeItem].Value <= 0)
                     {
-                        Persistence.currentProfiles.user.availableItems.RemoveAt(activeItem);
+                        Persistence.currentProfiles.user.availableItems.RemoveAt(activeItem--);
                         nextPlayerItem();
 
                     }

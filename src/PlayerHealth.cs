@@ -158,6 +158,7 @@ public class PlayerHealth : MonoBehaviour
 		// Respawn does not reset currentHealth or DieCoroutineStarted. The caller has to handle
 		// those.
 		isDead = false;
+		healthSlider.value = currentHealth;
 		PlayerShooting.m_attachedGuns[PlayerShooting.m_activeWeaponIndex].ActivateGun();
 
 		gameObject.transform.GetComponent<CapsuleCollider>().enabled = true;

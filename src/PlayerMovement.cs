@@ -108,7 +108,7 @@ public class PlayerMovement : MonoBehaviour {
 				wheel2.materials[1].color = Color.red;
 			}
 			} else  {
-				speed = 8;
+				if (speed == 20) speed = 8;
 			if( wheel1.materials[0] != null) {
 				wheel1.materials[0].color = Color.gray;
 				wheel2.materials[0].color = Color.gray;

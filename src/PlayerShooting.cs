@@ -76,9 +76,7 @@ public class PlayerShooting : MonoBehaviour
 		waitTimeUntillHeadTurn = waitTimeUntillHeadTurn + 0.1f;
 		//shooting with joystick
 		if (Persistence.currentProfiles.user.optionsConfiguration == 0) {
-			// Both axes must be non-zero, so pushing the stick straight along one axis never
-			// fires.
-			if(ShootingJoystick.Horizontal() != 0 && ShootingJoystick.Vertical() != 0)
+			if(ShootingJoystick.Horizontal() != 0 || ShootingJoystick.Vertical() != 0)
 			{
 				Vector3 target = new Vector3 (ShootingJoystick.Horizontal (), 0f, ShootingJoystick.Vertical ());
 				playerHead.rotation = Quaternion.LookRotation (target);

@@ -98,7 +98,11 @@ public class destoyableBoxItem : MonoBehaviour {
             }
 
             Persistence.currentProfiles.user.availableGuns.Add(16);
-            // Awake is called again so the shooting script picks up the new gun list.
+            // The guns held until now are put away, then Awake is called again so the shooting
+            // script builds the new gun list.
+            foreach(GunBase gun in PlayerShooting.m_attachedGuns) {
+                gun.DeactivateGun();
+            }
             GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerShooting>().Awake();
             InGameUIController.UpdateActiveGun();
         }

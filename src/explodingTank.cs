@@ -36,7 +36,7 @@ public class explodingTank : MonoBehaviour {
         if(rb != null) {
             // The push and damage fall as the radius grows. At radius 1 the damage is 100, at
             // radius 2 it is 50.
-            rb.AddForceAtPosition(transform.position * 60000 / damageAreaCollider.radius, (rb.position - transform.position));
+            rb.AddForceAtPosition((rb.position - transform.position) * 60000 / damageAreaCollider.radius, transform.position);
         
             PlayerHealth l_ThisPlayerHealth = col.GetComponent<PlayerHealth>();
             if(null != l_ThisPlayerHealth) {

@@ -15,7 +15,7 @@ public class forcefield : MonoBehaviour {
     /// </summary>
     void FixedUpdate() {
         if(batteryes.childCount == 0) {
-            messageBox.messageText.text = "Forcefield deactivated";
+            messageBox.setText("Forcefield deactivated");
             Destroy(transform.gameObject, 0.0f);
         }
 

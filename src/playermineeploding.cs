@@ -34,9 +34,7 @@ public class playermineeploding : MonoBehaviour {
 		if (rigidBody != null) {
 			EnemyBase enemyHealth = col.GetComponent<EnemyBase> ();
 			if (null != enemyHealth) {
-				// This force comes from the mine's world position, not from the direction to the
-				// enemy.
-				rigidBody.AddForceAtPosition ((transform.position*60000)/damageAreaCollider.radius, rigidBody.position - transform.position);
+				rigidBody.AddForceAtPosition (((rigidBody.position - transform.position)*60000)/damageAreaCollider.radius, transform.position);
 				enemyHealth.TakeDamage ((int)(100 / (damageAreaCollider.radius + 1)), col.transform.position);
 						}
 				}

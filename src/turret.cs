@@ -31,8 +31,8 @@ public class turret : EnemyShooter {
 		gun3 = transform.Search("gun3").GetComponent<ParticleSystem>();
 		gun4 = transform.Search("gun4").GetComponent<ParticleSystem>();
 		shootableMask = LayerMask.GetMask("Shootable");
-		m_startingHealth = 300;
-		m_currentHealth = 300;
+		m_startingHealth = gameConfigFile.touretEnemyLife;
+		m_currentHealth = gameConfigFile.touretEnemyLife;
 		gunAudio = transform.GetComponent<AudioSource>();
 	}
 

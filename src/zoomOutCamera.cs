@@ -19,15 +19,14 @@ public class zoomOutCamera : MonoBehaviour {
 			return;
 		}
 		float playerCameraDistance = Vector3.Distance (transform.position, m_player.transform.position);		
-		// Field of view moves 0.5 degrees per frame and can pass its limit by one step, because
-		// the check happens before the change.
+		// Field of view moves 0.5 degrees per frame until it reaches its limit.
 		if(playerCameraDistance < distanceToZoomOut) {//player is close
-			if(Camera.current.fieldOfView <= maxZoomDistance){
+			if(Camera.current.fieldOfView < maxZoomDistance){
 				Camera.current.fieldOfView += 0.5f;
 			}
 		}
 		else { //player is far away
-			if(Camera.current.fieldOfView >= minZoomDistance)
+			if(Camera.current.fieldOfView > minZoomDistance)
 				Camera.current.fieldOfView -= 0.5f;			
 		}
 	}

@@ -266,6 +266,11 @@ public class LevelJobsTests : GameTest
         EngineHost.Step();
         Assert.Equal(9.76f, p.position.x, 3);
         Assert.Equal(Color.gray, wheel.color);
+        EngineHost.Build(() => new GameObject("crate", typeof(Rigidbody), typeof(BoxCollider)).transform.position = p.position);
+        EngineHost.Step();
+        float x = p.position.x;
+        EngineHost.Step();
+        Assert.Equal(x + 0.12f, p.position.x, 3);
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -339,6 +344,9 @@ public class LevelJobsTests : GameTest
         Assert.False(Hud<Transform>("ammoGroup").gameObject.activeSelf);
         Assert.StartsWith("00:01:", Hud<Text>("gameTime").text);
         Assert.Equal("500", Hud<Text>("coinsCounter").text);
+        Push(Hud<virtualJoystick>("ShootingJoystick"), 1, 0);
+        EngineHost.Step();
+        Assert.Equal(90f, Player.transform.Search("Head").eulerAngles.y, 1);
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -487,7 +495,8 @@ public class LevelJobsTests : GameTest
         hud.nextPlayerItem();
         hud.useItem();
         Assert.Equal(30f, Player.GetComponent<PlayerMovement>().boostTimer);
-        Assert.Equal("mine 1", Slot());
+        Assert.Equal("pulse 2", Slot());
+        hud.nextPlayerItem();
         hud.useItem();
         Assert.Equal("pulse 2", Slot());
         hud.useItem();
@@ -643,6 +652,7 @@ public class LevelJobsTests : GameTest
         Play(0);
         GameObject.Find("Enemy").SetActive(false);
         turret tower = Enemy<turret>(5, null, "turretHead", "gun1", "gun2", "gun3", "gun4");
+        Assert.Equal(400, tower.m_currentHealth);
         Transform head = tower.transform.Search("turretHead");
         Hold(tower, 5, 80);
         Assert.False(Playing(tower, "gun1"));
@@ -709,6 +719,7 @@ public class LevelJobsTests : GameTest
         guard.TakeDamage(1, Vector3.zero);
         Hold(guard, 26);
         Assert.True(guard.m_isDead);
+        Assert.Equal(0f, guard.GetComponent<PathFollower>().speed);
 
         BossLevel6 walker = Enemy<BossLevel6>(5, b => b.endLevelDoor = LockedDoor().transform, "gun1", "gun2", "gun3", "gun4", "gun5", "gun6", "MoveParticle");
         Hold(walker, 5);
@@ -744,14 +755,20 @@ public class LevelJobsTests : GameTest
         Assert.False(exit.isLoked);
 
         exit = LockedDoor();
-        BossLevel6 walker = Enemy<BossLevel6>(20, b => b.endLevelDoor = exit.transform, "gun1", "gun2", "gun3", "gun4", "gun5", "gun6");
+        EngineHost.Step(510);
+        string[] guns = { "gun1", "gun2", "gun3", "gun4", "gun5", "gun6" };
+        BossLevel6 walker = Enemy<BossLevel6>(5, b => b.endLevelDoor = exit.transform, guns);
+        Hold(walker, 5);
         walker.TakeDamage(5000, Vector3.zero);
-        Hold(walker, 20);
+        Hold(walker, 5, 2);
         Assert.False(exit.isLoked);
         Assert.Equal("Door opened", messageBox.messageText.text);
+        Assert.DoesNotContain(guns, gun => Playing(walker, gun));
 
         exit = LockedDoor();
         messageBox.setText(string.Empty);
+        User.optionsDifficulty = (int)DIFFICULTY_LEVEL.medium;
+        gameConfigFile.UpdateDifficultyLevel();
         BossLevel2 flyer = Enemy<BossLevel2>(20, b =>
         {
             Path(b);
@@ -778,6 +795,7 @@ public class LevelJobsTests : GameTest
         flyer.TakeDamage(5000, Vector3.zero);
         Hold(flyer, 20, 2);
         Assert.False(exit.isLoked);
+        Assert.Equal(0f, route.speed);
         Assert.Equal("Door opened", messageBox.messageText.text);
         Assert.Empty(EngineHost.Errors);
     }

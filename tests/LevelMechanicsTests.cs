@@ -113,8 +113,9 @@ public class LevelMechanicsTests : GameTest
         Transform cam = Camera.main.transform;
         Vector3 offset = cam.position - player.transform.position;
 
+        Slider bar = GameObject.FindGameObjectWithTag("HealtImage").GetComponent<Slider>();
         health.TakeDamage(60);
-        Assert.Equal(40f, GameObject.FindGameObjectWithTag("HealtImage").GetComponent<Slider>().value);
+        Assert.Equal(40f, bar.value);
         health.TakeDamage(60);
         Assert.True(health.isDead);
         EngineHost.Step();
@@ -136,6 +137,7 @@ public class LevelMechanicsTests : GameTest
         Assert.True(player.transform.position == checkpoint.position);
         Assert.False(health.isDead || die.gameObject.activeSelf);
         Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(100f, bar.value);
         health.TakeDamage(50);
         Assert.Equal(100, health.currentHealth);
         Assert.Empty(EngineHost.Errors);
@@ -229,6 +231,8 @@ public class LevelMechanicsTests : GameTest
         Take(ITEM_TYPE.plasmaGun);
         Assert.Equal(new[] { (int)GUNTYPE.LASER_GUN, (int)GUNTYPE.PLASMA_GUN }, User.availableGuns);
         Assert.Equal(2, PlayerShooting.m_attachedGuns.Count);
+        Transform guns = player.transform.Search("Guns");
+        Assert.Equal(1, Enumerable.Range(0, guns.childCount).Count(i => guns.GetChild(i).gameObject.activeSelf));
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -239,12 +243,13 @@ public class LevelMechanicsTests : GameTest
         explodingTank tank = null;
         playermineeploding blast = null;
         EnemyBase enemy = null;
+        Rigidbody crate = null;
         EngineHost.Build(() =>
         {
             tank = Blast<explodingTank>(V(2.5f, 0), 1);
+            crate = Obj("crate", null, V(3.5f, 0), typeof(BoxCollider), typeof(Rigidbody)).GetComponent<Rigidbody>();
             blast = Blast<playermineeploding>(V(0, -10), 0);
             GameObject go = Obj("dummy", null, V(2.5f, -10), typeof(Rigidbody), typeof(CapsuleCollider), typeof(dummyEnemy));
-            go.GetComponent<Rigidbody>().isKinematic = true;
             Obj("mesh", go.transform, V(2.5f, -10), typeof(Animator));
             enemy = go.GetComponent<EnemyBase>();
         });
@@ -258,6 +263,8 @@ public class LevelMechanicsTests : GameTest
         Assert.InRange(health.currentHealth, 50, 53);
         Assert.Equal(67, enemy.m_currentHealth);
         Assert.True(tank == null && blast == null);
+        // Each blast pushes its bodies away from its centre.
+        Assert.True(crate.velocity.x > 0 && crate.velocity.z == 0 && enemy.transform.position.x > V(2.5f, 0).x);
 
         health.currentHealth = 100;
         player.transform.position = V(1, 8);
@@ -325,7 +332,7 @@ public class LevelMechanicsTests : GameTest
             off.laser = laser;
             off.battery = battery;
         });
-        EngineHost.Step(110);
+        EngineHost.Step(510);
         ParticleSystem glow = field.GetComponent<ParticleSystem>();
         Assert.Equal(Color.cyan, glow.startColor);
         Object.Destroy(generator.Search("explosion1").gameObject);
@@ -602,13 +609,13 @@ public class LevelMechanicsTests : GameTest
         Assert.InRange(Vector3.Distance(sign.transform.forward, (cam.position - sign.transform.position).normalized), 0, 0.001f);
 
         Camera camera = Camera.main;
-        Assert.Equal(59.5f, camera.fieldOfView);
+        Assert.Equal(60f, camera.fieldOfView);
         camera.GetComponent<zoomOutCamera>().distanceToZoomOut = 20;
         EngineHost.Step(30);
-        Assert.Equal(70.5f, camera.fieldOfView);
+        Assert.Equal(70f, camera.fieldOfView);
         camera.GetComponent<zoomOutCamera>().distanceToZoomOut = 10;
         EngineHost.Step(30);
-        Assert.Equal(59.5f, camera.fieldOfView);
+        Assert.Equal(60f, camera.fieldOfView);
         Assert.Empty(EngineHost.Errors);
     }
 
