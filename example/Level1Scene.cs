@@ -47,10 +47,12 @@ public static partial class Scenes
             return menu.transform;
         }
 
-        //A stick: 160 x 160 background image with a 60 x 60 knob, at y 120.
+        //A stick: 160 x 160 background image pivoted at its right-bottom corner (1, 0), centred at
+        //(x, 120) with a 60 x 60 knob.
         void Stick(Transform parent, string tag, float x)
         {
-            Image bg = Ui<Image>(tag, parent, x, 120, 160, 160);
+            Image bg = Ui<Image>(tag, parent, x + 80, 40, 160, 160);
+            bg.rectTransform.pivot = new Vector2(1, 0);
             bg.tag = tag;
             bg.gameObject.AddComponent<virtualJoystick>();
             Ui<Image>("knob", bg.transform, x, 120, 60, 60);

@@ -27,8 +27,7 @@ public class virtualJoystick : MonoBehaviour, IDragHandler, IPointerUpHandler, I
 			pos.y = (pos.y / bgImg.rectTransform.sizeDelta.y);
 
 			// Local point is divided by the background size, then mapped to about -1..1; the +1
-			// and -1 offsets suit a background pivoted bottom-left horizontally and top
-			// vertically.
+			// and -1 offsets suit a background pivoted at its right-bottom corner (1, 0).
 			inputVector = new Vector3(pos.x * 2 + 1, 0, pos.y * 2 - 1);
 			// Clamp to the unit circle so diagonals are no stronger than straight pushes.
 			inputVector = ( inputVector.magnitude > 1.0f ? inputVector.normalized : inputVector );

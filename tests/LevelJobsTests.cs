@@ -238,7 +238,13 @@ public class LevelJobsTests : GameTest
         GameObject.Find("Enemy").SetActive(false);
         Transform p = Player.transform;
         virtualJoystick stick = Hud<virtualJoystick>("MoovingJoystick");
-        Push(stick, 1, 0);
+        // The stick is centred at (100, 120): a finger there is its own and leaves the robot standing.
+        Input.SetTouches(Finger(1, 100, 120));
+        stick.OnPointerDown(new PointerEventData { position = new Vector2(100, 120) });
+        EngineHost.Step(10);
+        Assert.Equal(1, stick.fingerID);
+        Near(Vector3.zero, p.position);
+        stick.OnDrag(new PointerEventData { position = new Vector2(180, 120) });
         Input.SetAxis("Horizontal", -1);
         EngineHost.Step(50);
         Near(new Vector3(8, 0, 0), p.position);
@@ -585,6 +591,7 @@ public class LevelJobsTests : GameTest
         Hold(fighter, 3, 70);
         Assert.Equal(EnemyBase.MOVETYPE.static_enemy, fighter.m_moveType);
         Assert.Equal(70, player.currentHealth);
+        Assert.Equal(1f, fighter.transform.Search("gun").GetComponent<LineRenderer>().GetPosition(0).y);
         fighter.TakeDamage(1, Vector3.zero);
         Assert.True(shield.gameObject.activeSelf);
         Near(new Vector3(0.02f, 0.02f, 0.02f), shield.localScale);

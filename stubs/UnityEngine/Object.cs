@@ -346,14 +346,20 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A UI transform: its world position is a screen position, its rect is sizeDelta about the pivot.</summary>
+    /// <summary>
+    /// A UI transform: its world position is the screen position of its pivot, its rect is sizeDelta
+    /// placed by the pivot, and its anchoredPosition is measured from the parent rect's centre (the
+    /// engine's default anchors).
+    /// </summary>
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
+        public Vector2 pivot = new Vector2(0.5f, 0.5f);
         public Vector2 offsetMin;
         public Vector2 offsetMax;
-        public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-        public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
+        Vector3 AnchorPoint { get { RectTransform p = parent as RectTransform; return p == null ? Vector3.zero : (Vector3)p.rect.center; } }
+        public Vector2 anchoredPosition { get { return localPosition - AnchorPoint; } set { localPosition = new Vector3(value.x, value.y, localPosition.z) + AnchorPoint; } }
+        public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
