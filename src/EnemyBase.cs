@@ -93,6 +93,10 @@ public class EnemyBase : MonoBehaviour
             explosionPref.transform.parent = transform;
             m_die_explosion = explosionPref.GetComponent<ParticleSystem>();
         }
+        else
+        {
+            m_die_explosion = transform.Search("dieExplosion").GetComponent<ParticleSystem>();
+        }
         addCoinsAndExposionPref();
         m_Rigidbody = gameObject.GetComponent<Rigidbody>();
         agent = GetComponent<UnityEngine.NavMeshAgent>();

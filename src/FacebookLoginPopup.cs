@@ -31,6 +31,7 @@ public class FacebookLoginPopup : MonoBehaviour
         if (timer > 20)
         {
             popupTimerStart = false;
+            timer = 0;
             // Relies on sibling order: child 0 of the grandparent is shown, and child 1 is hidden.
             transform.parent.parent.GetChild(0).gameObject.SetActive(true);
 

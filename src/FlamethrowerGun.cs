@@ -19,7 +19,7 @@ public class FlamethrowerGun : GunBase
             m_gunMesh = gun_object.transform;
             m_gunMesh.transform.parent = GunsParrentObj;
             m_gunMesh.localPosition = new Vector3(0f, 0f, 0f);
-            m_gunMesh.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+            m_gunMesh.localRotation = Quaternion.identity;
             m_gunShootEffect = m_gunMesh.Search("flame_effect").GetComponent<ParticleSystem>();
             m_gunShootEffectScript = m_gunShootEffect.GetComponent<ParticleSystemColider>();
             gunShootAudio = m_gunMesh.GetComponent<AudioSource>();

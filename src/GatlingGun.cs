@@ -22,7 +22,7 @@ public class GatlingGun : GunBase
             m_gunMesh = gun_object.transform;
             m_gunMesh.transform.parent = GunsParrentObj;
             m_gunMesh.localPosition = new Vector3(0.38f, 0.77f, 0.48f);
-            m_gunMesh.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+            m_gunMesh.localRotation = Quaternion.identity;
 
             m_gunShootEffect = m_gunMesh.Search("gunFire").GetComponent<ParticleSystem>();
             m_gunHitEffect = m_gunMesh.Search("gunHitEffect").GetComponent<ParticleSystem>();
@@ -105,7 +105,7 @@ public class DiskGun : GunBase
             m_gunMesh = gun_object.transform;
             m_gunMesh.transform.parent = GunsParrentObj;
             m_gunMesh.localPosition = new Vector3(0.383f, 0.619f, 0.121f);
-            m_gunMesh.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+            m_gunMesh.localRotation = Quaternion.identity;
             m_gunShootEffect = m_gunMesh.Search("gunFire").GetComponent<ParticleSystem>();
             gunShootAudio = m_gunMesh.GetComponent<AudioSource>();
         }
@@ -207,7 +207,7 @@ public class DiskGun : GunBase
         // enable kinetic
         body.isKinematic = true;
         disk_st.ammo_mesh.localPosition = new Vector3(0f, 0f, 0f);
-        disk_st.ammo_mesh.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+        disk_st.ammo_mesh.localRotation = Quaternion.identity;
         disk_st.available = true;
         disk_st.shootedTimer = 0.0f;
         disk_st.direction = new Vector3(0f, 0f, 0f);

@@ -78,8 +78,7 @@ public class GunAmmoDataPool
     {
         foreach ( Ammo_st ammoData in ammoList )
         {
-            // Reads hit_effect without a null check, so every pooled prefab needs a hit effect.
-            if (ammoData.available && !ammoData.hit_effect.isPlaying)
+            if (ammoData.available && (null == ammoData.hit_effect || !ammoData.hit_effect.isPlaying))
             {
                 ammoData.ammo_mesh.gameObject.SetActive(true);
                 if (null != ammoData.trail_effect)

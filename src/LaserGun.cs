@@ -31,7 +31,7 @@ public class LaserGun : GunBase
             m_gunMesh = gun_object.transform;
             m_gunMesh.transform.parent = GunsParrentObj;
             m_gunMesh.localPosition = new Vector3(0.38f, 0.77f, -0.25f);
-            m_gunMesh.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+            m_gunMesh.localRotation = Quaternion.identity;
             gunShootAudio = m_gunMesh.GetComponent<AudioSource>();
 
             // we can initialize the effects only when the gun is created for the player and not for the enemy user that use the same gun script

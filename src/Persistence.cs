@@ -93,8 +93,7 @@ public class Persistence : MonoBehaviour {
 		else {
 			file = File.Create(Application.persistentDataPath + "/savedGames.gd"); 
 		}
-		bf.Serialize(file, currentProfiles);
-		file.Close();
+		try { bf.Serialize(file, currentProfiles); } finally { file.Close(); }
 	}
 
 		private static void encriptHash() {
@@ -116,8 +115,7 @@ public class Persistence : MonoBehaviour {
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new SaveGameBinder();
 			FileStream file = File.Open(Application.persistentDataPath + "/savedGames.gd", FileMode.Open);
-			currentProfiles = (Game) bf.Deserialize(file);
-			file.Close();
+			try { currentProfiles = (Game) bf.Deserialize(file); } finally { file.Close(); }
 			// A mismatch clears progress, items and scores instead of refusing the file.
 			if (!checkHash()) {
 				currentProfiles.user.name = string.Empty;

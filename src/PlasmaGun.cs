@@ -19,7 +19,7 @@ public class PlasmaGun : GunBase
             m_gunMesh = gun_object.transform;
             m_gunMesh.transform.parent = GunsParrentObj;
             m_gunMesh.localPosition = new Vector3(0f, 0f, 0f);
-            m_gunMesh.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+            m_gunMesh.localRotation = Quaternion.identity;
             m_gunShootEffect = m_gunMesh.Search("gunFire").GetComponent<ParticleSystem>();
             gunShootAudio = m_gunMesh.GetComponent<AudioSource>();
             fireEffect = gun_object.transform.Search("fireEffect");
@@ -59,8 +59,11 @@ public class PlasmaGun : GunBase
 
 
             // Example: a hit 10 units away gives Y scale 2.
-            float distance = Vector3.Distance(fireEffect.position, m_shootHit.point);
-            fireEffect.localScale = new Vector3(1f, distance/5f, 1f);
+            if (null != fireEffect)
+            {
+                float distance = Vector3.Distance(fireEffect.position, m_shootHit.point);
+                fireEffect.localScale = new Vector3(1f, distance/5f, 1f);
+            }
         }
         counterBetweenAttacks = 0.0f;
 	}
@@ -74,7 +77,7 @@ public class PlasmaGun : GunBase
         base.Update();
 
         isShootingTimer += 0.05f;
-        if (isShootingTimer > 1.0f)
+        if (isShootingTimer > 1.0f && null != fireEffect)
         {
             fireEffect.localScale = new Vector3(1f, 0f, 1f);
             gunShootAudio.Stop();

@@ -38,13 +38,17 @@ public class PlayerHealth : MonoBehaviour
 		playerMovement = GetComponent<PlayerMovement>();
 		playerShooting = GetComponentInChildren<PlayerShooting>();
 		
-		// A die_explosion prefab is made only when no child is named dieExplosion. If such a child
-		// exists, m_die_explosion stays null and Death will throw.
+		// A die_explosion prefab is made only when no child is named dieExplosion; such a child
+		// is used instead.
 		if(transform.Search("dieExplosion") == null)
 		{
 			GameObject aux = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/fire/die_explosion"));
 			aux.transform.parent = this.transform;
 			m_die_explosion = aux.GetComponent<ParticleSystem>();
+		}
+		else
+		{
+			m_die_explosion = transform.Search("dieExplosion").GetComponent<ParticleSystem>();
 		}
 		
 		playerDamageAudio = transform.Search("Head").GetComponent<AudioSource>();

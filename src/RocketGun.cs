@@ -22,7 +22,7 @@ public class RocketGun : GunBase
             m_gunMesh = gun_object.transform;
             m_gunMesh.transform.parent = GunsParrentObj;
             m_gunMesh.localPosition = new Vector3(0.38f, 0.6f, 0.1f);
-            m_gunMesh.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+            m_gunMesh.localRotation = Quaternion.identity;
 
             m_gunShootEffect = m_gunMesh.Search("rocketGunFire").GetComponent<ParticleSystem>();
             gunShootAudio = m_gunMesh.GetComponent<AudioSource>();

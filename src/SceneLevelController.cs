@@ -50,9 +50,9 @@ public class SceneLevelController : MonoBehaviour {
 	
 	public void Update () {
 		if (Application.platform == RuntimePlatform.Android) {
-			// GetKey stays true while the key is held, so pausing is repeated each frame; the back
-			// key is only handled on Android.
-			if (Input.GetKey (KeyCode.Escape)) {
+			// GetKeyDown is true only on the frame the key goes down, so a held key pauses once; the
+			// back key is only handled on Android.
+			if (Input.GetKeyDown (KeyCode.Escape)) {
 				if (Application.loadedLevelName == "tutorial") {
 					// The tutorial has no die or start menu, so only the end menu is checked
 					// there.
@@ -64,7 +64,7 @@ public class SceneLevelController : MonoBehaviour {
 				} else {
 					if (Application.loadedLevelName != "GameMenu") {
 						// Pausing is not allowed over the die, end or start menus.
-						if (!DieMenu.gameObject.activeSelf && !EndLevelMenu.gameObject.activeSelf && !StartLevelMenu.gameObject.activeSelf) {
+						if ((DieMenu == null || !DieMenu.gameObject.activeSelf) && (EndLevelMenu == null || !EndLevelMenu.gameObject.activeSelf) && (StartLevelMenu == null || !StartLevelMenu.gameObject.activeSelf)) {
 							pauseMenu.gameObject.SetActive (true);
 							pauseMenu.openMenu = true;
 							Time.timeScale = 0;

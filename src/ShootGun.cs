@@ -36,10 +36,13 @@ public class ShootGun : GunBase
             return;
         }
         // Clear removes leftover pellets so each shot starts a fresh burst.
-        m_gunShootBulletsEffect.Stop();
-        m_gunShootBulletsEffect.Clear();
-        m_gunShootBulletsEffect.Play();
-        gunShootAudio.Stop();
+        if (null != m_gunShootBulletsEffect)
+        {
+            m_gunShootBulletsEffect.Stop();
+            m_gunShootBulletsEffect.Clear();
+            m_gunShootBulletsEffect.Play();
+            gunShootAudio.Stop();
+        }
         base.Shoot();
 
         counterBetweenAttacks = 0.0f;
@@ -49,7 +52,7 @@ public class ShootGun : GunBase
     {
         base.Update();
         // Damages one collider per update via the flag set by the particle script.
-        if (m_gunShootEffectScript.m_colided == true)
+        if (null != m_gunShootEffectScript && m_gunShootEffectScript.m_colided == true)
         {
             DoDamage(m_gunShootEffectScript.m_collider, new Vector3(0.0f, 0.0f, 0.0f));
             m_gunShootEffectScript.m_colided = false;

@@ -45,13 +45,11 @@ public class TouchManager : MonoBehaviour {
 
     void Update(){
 
-        // Touches are ignored while paused, so a finger lifted during a pause never releases its
-        // joystick; that joystick stays owned after resume.
-        if (Time.timeScale == 1) { //pentru a nu citi  de la taste cand  jocu este  pus pe pauza
-
+        // New touches are ignored while paused, but a finger lifted during a pause still releases
+        // its joystick.
             foreach(var touch in Input.touches){
 
-                if(touch.phase==TouchPhase.Began){
+                if(touch.phase==TouchPhase.Began && Time.timeScale == 1){ //pentru a nu citi  de la taste cand  jocu este  pus pe pauza
 
                     bool touchHandled=false;
                 
@@ -101,7 +99,7 @@ public class TouchManager : MonoBehaviour {
                 // Releases each owner whose finger lifted. This runs in the same pass as the Began
                 // check above, so a touch that begins and ends in one frame frees its slot at
                 // once.
-                if(touch.phase==TouchPhase.Ended) {
+                if(touch.phase==TouchPhase.Ended || touch.phase==TouchPhase.Canceled) {
                     if(touch.fingerId==ShootingJoystickScript.fingerID) {ShootingJoystickScript.fingerID=-1; }
                     if(touch.fingerId==MoovingJoystickScript.fingerID) {MoovingJoystickScript.fingerID=-1;}
                     if(touch.fingerId==PlayerShooting.shootTuchId) {PlayerShooting.shootTuchId=-1;}
@@ -113,6 +111,5 @@ public class TouchManager : MonoBehaviour {
                 if(touch.fingerId==Joystick.fingerID) {Joystick.touch=touch;}                
                 if(touch.fingerId==PlayerShooting.shootTuchId) {PlayerShooting.touch=touch;}
             }
-        }
     }       
 }

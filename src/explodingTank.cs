@@ -23,9 +23,11 @@ public class explodingTank : MonoBehaviour {
 
             damageAreaCollider.radius += 0.1f;
 
-            // Destroy only schedules removal. Repeat calls while the sphere grows do no harm
-            // before the object goes.
-            Destroy(mesh.gameObject, 0.1f);
+            // Destroy only schedules removal, so it is called again while the sphere grows; the
+            // mesh is gone after 0.1 s and is then skipped.
+            if(mesh != null) {
+                Destroy(mesh.gameObject, 0.1f);
+            }
             Destroy(this.gameObject, 1.0f);
         }
     }
@@ -33,7 +35,7 @@ public class explodingTank : MonoBehaviour {
     void OnTriggerEnter(Collider col) {
         Rigidbody rb = col.GetComponent<Rigidbody>();
 
-        if(rb != null) {
+        if(rb != null && heath <= 0) {
             // The push and damage fall as the radius grows. At radius 1 the damage is 100, at
             // radius 2 it is 50.
             rb.AddForceAtPosition((rb.position - transform.position) * 60000 / damageAreaCollider.radius, transform.position);

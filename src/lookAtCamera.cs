@@ -9,9 +9,9 @@ public class lookAtCamera : MonoBehaviour {
     
     // Update is called once per frame
     void Update () {
-        // Camera.current can be null outside rendering, so the check avoids an exception.
-        if(null != this.transform && Camera.current != null) {
-           this.transform.LookAt(Camera.current.transform);
+        // Camera.current is null outside rendering, so the main camera is used.
+        if(null != this.transform && Camera.main != null) {
+           this.transform.LookAt(Camera.main.transform);
         }
     }
 }

@@ -74,7 +74,11 @@ public class mine : MonoBehaviour {
     }
 
     void OnTriggerEnter(Collider col) {
-        // Only the first entry arms the mine, so re-entering does not reset the countdown.
+        // Only the first entry arms the mine, so re-entering does not reset the countdown; it
+        // only puts the player back in range.
+        if(col.gameObject.tag == "Player" && mineIsActivated) {
+            playerInRange = true;
+        }
         if(col.gameObject.tag == "Player" && !mineIsActivated) {
             colPlayer = col;
             mesh.gameObject.SetActive(true);

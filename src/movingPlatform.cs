@@ -19,9 +19,9 @@ public class movingPlatform : MonoBehaviour {
     }
 
     void OnCollisionExit(Collision col) {
-        // Any contact ending restores the original parent, but only if the player is still under
+        // The player leaving restores the original parent, but only if the player is still under
         // this platform.
-        if(player.transform.parent == transform) {
+        if(col.gameObject.tag == "Player" && player.transform.parent == transform) {
            player.transform.parent = collisionInfoParrent;
         }
     }

@@ -31,7 +31,7 @@ public class playermineeploding : MonoBehaviour {
 
 	void OnTriggerEnter(Collider col)	{
   		Rigidbody rigidBody = col.GetComponent<Rigidbody> ();
-		if (rigidBody != null) {
+		if (rigidBody != null && heath <= 0) {
 			EnemyBase enemyHealth = col.GetComponent<EnemyBase> ();
 			if (null != enemyHealth) {
 				rigidBody.AddForceAtPosition (((rigidBody.position - transform.position)*60000)/damageAreaCollider.radius, transform.position);

@@ -14,20 +14,21 @@ public class zoomOutCamera : MonoBehaviour {
 	}
 
 	void Update(){
-		// Camera.current can be null outside of rendering, so the frame is skipped then.
-		if (null == Camera.current) {
+		// Camera.current is null outside of rendering, so the main camera is zoomed; without one
+		// the frame is skipped.
+		if (null == Camera.main) {
 			return;
 		}
 		float playerCameraDistance = Vector3.Distance (transform.position, m_player.transform.position);		
 		// Field of view moves 0.5 degrees per frame until it reaches its limit.
 		if(playerCameraDistance < distanceToZoomOut) {//player is close
-			if(Camera.current.fieldOfView < maxZoomDistance){
-				Camera.current.fieldOfView += 0.5f;
+			if(Camera.main.fieldOfView < maxZoomDistance){
+				Camera.main.fieldOfView += 0.5f;
 			}
 		}
 		else { //player is far away
-			if(Camera.current.fieldOfView > minZoomDistance)
-				Camera.current.fieldOfView -= 0.5f;			
+			if(Camera.main.fieldOfView > minZoomDistance)
+				Camera.main.fieldOfView -= 0.5f;			
 		}
 	}
 }

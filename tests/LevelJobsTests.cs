@@ -199,15 +199,18 @@ public class LevelJobsTests : GameTest
         Transform pause = Menu("PauseMenu"), die = Menu("DieMenu");
         Assert.False(pause.gameObject.activeSelf);
         Click("StartBt");
-        EngineHost.Step();
+        PressBack();
         Assert.True(pause.gameObject.activeSelf);
         Assert.Equal(0f, Time.timeScale);
 
+        // A back key still held after Resume does not pause again.
         Click("ResumeBt");
+        EngineHost.Step();
+        Assert.False(pause.gameObject.activeSelf);
         InGameMenuManager manager = Object.FindObjectOfType<InGameMenuManager>();
         User.continueItems = 2;
         manager.OpenMenu(die);
-        EngineHost.Step();
+        PressBack();
         Assert.False(pause.gameObject.activeSelf);
         Transform next = die.Search("Continue");
         Assert.Equal("Continue? 2", next.GetComponentInChildren<Text>().text);
@@ -217,7 +220,7 @@ public class LevelJobsTests : GameTest
         Assert.False(next.GetComponent<Button>().enabled);
         manager.CloseMenu(die);
         Application.platform = RuntimePlatform.LinuxPlayer;
-        EngineHost.Step();
+        PressBack();
         Assert.False(pause.gameObject.activeSelf);
         Assert.Equal(1f, Time.timeScale);
 
@@ -228,7 +231,22 @@ public class LevelJobsTests : GameTest
         Click("ExitBt");
         Assert.Equal("GameMenu", Application.loadedLevelName);
         Assert.Equal(1f, Time.timeScale);
+
+        // A level whose menus hold no die menu pauses as well.
+        EngineHost.RegisterScene("NoDieMenu", () => { Scenes.Level1(); Menu("DieMenu").SetParent(null); });
+        Application.platform = RuntimePlatform.Android;
+        Application.LoadLevel("NoDieMenu");
+        Click("StartBt");
+        PressBack();
+        Assert.True(Menu("PauseMenu").gameObject.activeSelf);
         Assert.Empty(EngineHost.Errors);
+    }
+
+    static void PressBack()
+    {
+        Input.SetKey(KeyCode.Escape, false);
+        Input.SetKey(KeyCode.Escape, true);
+        EngineHost.Step();
     }
 
     [Fact]

@@ -14,10 +14,10 @@ public class LevelMechanicsTests : GameTest
 
     static Vector3 V(float x, float z) { return Spot + new Vector3(x, 0, z); }
 
-    PlayerHealth Play()
+    PlayerHealth Play(string level = "Level1")
     {
         Persistence.Load();
-        Application.LoadLevel("Level1");
+        Application.LoadLevel(level);
         EngineHost.Step();
         Click("StartBt");
         player = GameObject.FindGameObjectWithTag("Player");
@@ -140,6 +140,12 @@ public class LevelMechanicsTests : GameTest
         Assert.Equal(100f, bar.value);
         health.TakeDamage(50);
         Assert.Equal(100, health.currentHealth);
+
+        // A robot that already holds a dieExplosion explodes with it.
+        EngineHost.RegisterScene("OwnExplosion", () => { Scenes.Level1(); Obj("dieExplosion", GameObject.FindGameObjectWithTag("Player").transform, Spot, typeof(ParticleSystem)); });
+        health = Play("OwnExplosion");
+        health.TakeDamage(100);
+        Assert.True(player.transform.Search("dieExplosion").GetComponent<ParticleSystem>().isPlaying);
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -247,7 +253,7 @@ public class LevelMechanicsTests : GameTest
         EngineHost.Build(() =>
         {
             tank = Blast<explodingTank>(V(2.5f, 0), 1);
-            crate = Obj("crate", null, V(3.5f, 0), typeof(BoxCollider), typeof(Rigidbody)).GetComponent<Rigidbody>();
+            crate = Obj("crate", null, V(4.5f, 0), typeof(BoxCollider), typeof(Rigidbody)).GetComponent<Rigidbody>();
             blast = Blast<playermineeploding>(V(0, -10), 0);
             GameObject go = Obj("dummy", null, V(2.5f, -10), typeof(Rigidbody), typeof(CapsuleCollider), typeof(dummyEnemy));
             Obj("mesh", go.transform, V(2.5f, -10), typeof(Animator));
@@ -255,6 +261,9 @@ public class LevelMechanicsTests : GameTest
         });
         EngineHost.Step(5);
         enemy.m_currentHealth = 100;
+        // Walking into a tank that has not gone off does nothing.
+        Move(V(1.8f, 0));
+        Move(Spot);
         Assert.Equal(100, health.currentHealth);
         tank.TakeDamage(10, tank.transform.position);
         blast.TakeDamage(10, blast.transform.position);
@@ -275,6 +284,9 @@ public class LevelMechanicsTests : GameTest
             stayed = Blast<mine>(V(1, 0), 2);
         });
         EngineHost.Step();
+        Move(Spot);
+        // Stepping off an armed mine and back on puts the player in range again.
+        Move(V(-5, 0));
         Move(Spot);
         EngineHost.Step(260);
         Assert.Equal(50, health.currentHealth);
@@ -409,7 +421,14 @@ public class LevelMechanicsTests : GameTest
 
         Move(path.transform.position);
         Assert.Same(path.transform, player.transform.parent);
-        EngineHost.Step(25);
+        // A crate touching the platform and leaving it leaves the player aboard.
+        GameObject crate = null;
+        EngineHost.Build(() => crate = Obj("crate", null, V(9.2f, 0), typeof(BoxCollider), typeof(Rigidbody)));
+        EngineHost.Step();
+        crate.transform.position = V(20, 0);
+        EngineHost.Step();
+        Assert.Same(path.transform, player.transform.parent);
+        EngineHost.Step(23);
         Assert.False(path.GetComponent<movingPlatform>().enabled);
         Assert.InRange(player.transform.position.z, Spot.z + 7, Spot.z + 8);
         Assert.Empty(EngineHost.Errors);

@@ -139,8 +139,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The stand-in renders every frame through the main camera.</summary>
-        public static Camera current { get { return main; } }
+        /// <summary>Set by the engine only while it renders; scripts run outside that, so it is null.</summary>
+        public static Camera current { get { return null; } }
 
         public Ray ScreenPointToRay(Vector3 pos)
         {

@@ -88,6 +88,7 @@ namespace UnityEngine
             }
             Time.Advance(dt);
             foreach (MonoBehaviour mb in LiveBehaviours()) if (mb.isActiveAndEnabled && mb.m_started) Call(mb, "Update");
+            Input.EndFrame();
             foreach (GameObject go in Objects.ToList())
             {
                 if (!go.activeInHierarchy) continue;
@@ -332,17 +333,21 @@ namespace UnityEngine
     {
         static Touch[] s_touches = new Touch[0];
         static readonly HashSet<KeyCode> s_keys = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> s_keysDown = new HashSet<KeyCode>();
         static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
 
         public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
         public static bool GetKey(KeyCode key) { return s_keys.Contains(key); }
+        /// <summary>True during the first frame after the host pressed the key.</summary>
+        public static bool GetKeyDown(KeyCode key) { return s_keysDown.Contains(key); }
         public static float GetAxis(string axisName) { float v; return s_axes.TryGetValue(axisName, out v) ? v : 0f; }
 
         public static void SetTouches(params Touch[] touches) { s_touches = touches; }
-        public static void SetKey(KeyCode key, bool down) { if (down) s_keys.Add(key); else s_keys.Remove(key); }
+        public static void SetKey(KeyCode key, bool down) { if (!down) s_keys.Remove(key); else if (s_keys.Add(key)) s_keysDown.Add(key); }
         public static void SetAxis(string axisName, float value) { s_axes[axisName] = value; }
 
-        internal static void Reset() { s_touches = new Touch[0]; s_keys.Clear(); s_axes.Clear(); }
+        internal static void EndFrame() { s_keysDown.Clear(); }
+        internal static void Reset() { s_touches = new Touch[0]; s_keys.Clear(); s_keysDown.Clear(); s_axes.Clear(); }
     }
 }
 
