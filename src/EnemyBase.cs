@@ -86,7 +86,8 @@ public class EnemyBase : MonoBehaviour
         m_playerHealth = m_player.GetComponent<PlayerHealth>();
         m_mesh = gameObject.transform.Search("mesh");
         m_enemyInitialnPoint = gameObject.transform.position;
-        if (transform.Search("dieExplosion") == null)
+        Transform dieExplosion = transform.Search("dieExplosion");
+        if (dieExplosion == null)
         {
             GameObject explosionPref = (GameObject)Instantiate(Resources.Load("Prefabs/fire/die_explosion"));
             explosionPref.name = "dieExplosion";
@@ -95,7 +96,7 @@ public class EnemyBase : MonoBehaviour
         }
         else
         {
-            m_die_explosion = transform.Search("dieExplosion").GetComponent<ParticleSystem>();
+            m_die_explosion = dieExplosion.GetComponent<ParticleSystem>();
         }
         addCoinsAndExposionPref();
         m_Rigidbody = gameObject.GetComponent<Rigidbody>();

@@ -40,7 +40,8 @@ public class PlayerHealth : MonoBehaviour
 		
 		// A die_explosion prefab is made only when no child is named dieExplosion; such a child
 		// is used instead.
-		if(transform.Search("dieExplosion") == null)
+		Transform dieExplosion = transform.Search("dieExplosion");
+		if(dieExplosion == null)
 		{
 			GameObject aux = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/fire/die_explosion"));
 			aux.transform.parent = this.transform;
@@ -48,7 +49,7 @@ public class PlayerHealth : MonoBehaviour
 		}
 		else
 		{
-			m_die_explosion = transform.Search("dieExplosion").GetComponent<ParticleSystem>();
+			m_die_explosion = dieExplosion.GetComponent<ParticleSystem>();
 		}
 		
 		playerDamageAudio = transform.Search("Head").GetComponent<AudioSource>();

@@ -74,9 +74,9 @@ public class mine : MonoBehaviour {
     }
 
     void OnTriggerEnter(Collider col) {
-        // Only the first entry arms the mine, so re-entering does not reset the countdown; it
-        // only puts the player back in range.
-        if(col.gameObject.tag == "Player" && mineIsActivated) {
+        // Every entry puts the player in range; only the first arms the mine, so re-entering
+        // does not reset the countdown.
+        if(col.gameObject.tag == "Player") {
             playerInRange = true;
         }
         if(col.gameObject.tag == "Player" && !mineIsActivated) {

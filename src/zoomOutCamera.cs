@@ -16,19 +16,20 @@ public class zoomOutCamera : MonoBehaviour {
 	void Update(){
 		// Camera.current is null outside of rendering, so the main camera is zoomed; without one
 		// the frame is skipped.
-		if (null == Camera.main) {
+		Camera camera = Camera.main;
+		if (null == camera) {
 			return;
 		}
 		float playerCameraDistance = Vector3.Distance (transform.position, m_player.transform.position);		
 		// Field of view moves 0.5 degrees per frame until it reaches its limit.
 		if(playerCameraDistance < distanceToZoomOut) {//player is close
-			if(Camera.main.fieldOfView < maxZoomDistance){
-				Camera.main.fieldOfView += 0.5f;
+			if(camera.fieldOfView < maxZoomDistance){
+				camera.fieldOfView += 0.5f;
 			}
 		}
 		else { //player is far away
-			if(Camera.main.fieldOfView > minZoomDistance)
-				Camera.main.fieldOfView -= 0.5f;			
+			if(camera.fieldOfView > minZoomDistance)
+				camera.fieldOfView -= 0.5f;			
 		}
 	}
 }
