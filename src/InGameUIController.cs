@@ -170,21 +170,21 @@ public class InGameUIController : MonoBehaviour
 
         if (Persistence.currentProfiles.user.availableItems.Count > 0)
         {
-            // These ids mean mine, speed and pulse; other ids show no slot.
-            if (Persistence.currentProfiles.user.availableItems[activeItem].Key == 107)
+            // Other item ids show no slot.
+            if (Persistence.currentProfiles.user.availableItems[activeItem].Key == (int)ITEMTYPE.MINE_ITEM)
             {
 
                 var minePrefab = ActiveItemGroup.Search("mine").gameObject;
                 minePrefab.SetActive(true);
                 minePrefab.transform.Search("ItemNumber").GetComponent<Text>().text = Persistence.currentProfiles.user.availableItems[activeItem].Value.ToString();
             }
-            if (Persistence.currentProfiles.user.availableItems[activeItem].Key == 108)
+            if (Persistence.currentProfiles.user.availableItems[activeItem].Key == (int)ITEMTYPE.SPEED_ITEM)
             {
                 var speedPrefab = ActiveItemGroup.Search("speed").gameObject;
                 speedPrefab.SetActive(true);
                 speedPrefab.transform.Search("ItemNumber").GetComponent<Text>().text = Persistence.currentProfiles.user.availableItems[activeItem].Value.ToString();
             }
-            if (Persistence.currentProfiles.user.availableItems[activeItem].Key == 109)
+            if (Persistence.currentProfiles.user.availableItems[activeItem].Key == (int)ITEMTYPE.PULSE_ITEM)
             {
                 var pulsePrefab = ActiveItemGroup.Search("pulse").gameObject;
                 pulsePrefab.SetActive(true);
@@ -206,7 +206,7 @@ public class InGameUIController : MonoBehaviour
         {
             switch (Persistence.currentProfiles.user.availableItems[activeItem].Key)
             {
-                case 107:
+                case (int)ITEMTYPE.MINE_ITEM:
                     Vector3 startMinePostion = player.transform.position + player.transform.forward * 1f;
                     // The mine is placed 1 unit ahead at a fixed height of 1.5.
                     startMinePostion = new Vector3(startMinePostion.x, 1.5f, startMinePostion.z);
@@ -227,7 +227,7 @@ public class InGameUIController : MonoBehaviour
 
                     }
                     break;
-                case 108:
+                case (int)ITEMTYPE.SPEED_ITEM:
 
                     Persistence.currentProfiles.user.availableItems[activeItem] = new KeyValuePair<int, int>(Persistence.currentProfiles.user.availableItems[activeItem].Key,
                                      Persistence.currentProfiles.user.availableItems[activeItem].Value - 1);
@@ -241,7 +241,7 @@ public class InGameUIController : MonoBehaviour
 
 
                     break;
-                case 109:
+                case (int)ITEMTYPE.PULSE_ITEM:
 
                     Vector3 startPulsePostion = player.transform.position;
                     Instantiate(Resources.Load("Prefabs/playerItems/pulseItem"), startPulsePostion, player.transform.rotation);

@@ -52,52 +52,52 @@ public class destoyableBoxItem : MonoBehaviour {
         } else if(type == ITEM_TYPE.pulse) {
             itemText.gameObject.SetActive(true);
             itemText.GetComponent<TextMesh>().text = "+ 1 pulse";
-            KeyValuePair<int,int> pair = new KeyValuePair<int, int>(109,0);
+            KeyValuePair<int,int> pair = new KeyValuePair<int, int>((int)ITEMTYPE.PULSE_ITEM,0);
 
-            // Any entry with key 109 is taken out and its count carried into one new entry. The
+            // Any pulse entry is taken out and its count carried into one new entry. The
             // loop does not step back after RemoveAt, so a second entry right after a removed one
             // is skipped.
             for(int i=0; i<Persistence.currentProfiles.user.availableItems.Count; i++) {
-                if(Persistence.currentProfiles.user.availableItems[i].Key == 109) {
+                if(Persistence.currentProfiles.user.availableItems[i].Key == (int)ITEMTYPE.PULSE_ITEM) {
                     pair = Persistence.currentProfiles.user.availableItems[i];
                     Persistence.currentProfiles.user.availableItems.RemoveAt(i);
                 }
             }
 
             // KeyValuePair is immutable, so the count is raised by adding a fresh pair.
-            pair = new KeyValuePair<int, int>(109,pair.Value+1);
+            pair = new KeyValuePair<int, int>((int)ITEMTYPE.PULSE_ITEM,pair.Value+1);
             Persistence.currentProfiles.user.availableItems.Add(pair);
             tmpInGameMenuManager.nextPlayerItem();
         } else if(type == ITEM_TYPE.speed) {
             itemText.gameObject.SetActive(true);
             itemText.GetComponent<TextMesh>().text = "+ 1 speed";
 
-            // Same merge as for pulse, using key 108.
-            KeyValuePair<int,int> pair = new KeyValuePair<int, int>(108,0);
+            // Same merge as for pulse, using the speed id.
+            KeyValuePair<int,int> pair = new KeyValuePair<int, int>((int)ITEMTYPE.SPEED_ITEM,0);
 
             for(int i=0; i<Persistence.currentProfiles.user.availableItems.Count; i++) {
-                if(Persistence.currentProfiles.user.availableItems[i].Key == 108) {
+                if(Persistence.currentProfiles.user.availableItems[i].Key == (int)ITEMTYPE.SPEED_ITEM) {
                     pair = Persistence.currentProfiles.user.availableItems[i];
                     Persistence.currentProfiles.user.availableItems.RemoveAt(i);
                 }
             }
 
-            pair = new KeyValuePair<int, int>(108,pair.Value+1);
+            pair = new KeyValuePair<int, int>((int)ITEMTYPE.SPEED_ITEM,pair.Value+1);
             Persistence.currentProfiles.user.availableItems.Add(pair);
             tmpInGameMenuManager.nextPlayerItem();
         } else if(type == ITEM_TYPE.plasmaGun) {
             itemText.gameObject.SetActive(true);
             itemText.GetComponent<TextMesh>().text = "plasma gun";
 
-            // If gun 16 is already owned, the method returns early and nothing is added or
+            // If the plasma gun is already owned, the method returns early and nothing is added or
             // refreshed.
             foreach(int item in Persistence.currentProfiles.user.availableGuns){
-                if(item == 16) {
+                if(item == (int)GUNTYPE.PLASMA_GUN) {
                     return;
                 }
             }
 
-            Persistence.currentProfiles.user.availableGuns.Add(16);
+            Persistence.currentProfiles.user.availableGuns.Add((int)GUNTYPE.PLASMA_GUN);
             // The guns held until now are put away, then Awake is called again so the shooting
             // script builds the new gun list.
             foreach(GunBase gun in PlayerShooting.m_attachedGuns) {
