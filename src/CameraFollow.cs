@@ -18,7 +18,7 @@ public class CameraFollow : MonoBehaviour
 
     void Update()
     {
-        Vector3 shake = new Vector3(0f, 0f, 0f);
+        Vector3 shake = Vector3.zero;
         // The shake is a random offset within the intensity, which falls by the decay each frame
         // until it is spent.
         if (m_shakeIntensity > 0)

@@ -18,7 +18,7 @@ public class FlamethrowerGun : GunBase
             GameObject gun_object = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/gunsMesh/Flamethrower"));
             m_gunMesh = gun_object.transform;
             m_gunMesh.transform.parent = GunsParrentObj;
-            m_gunMesh.localPosition = new Vector3(0f, 0f, 0f);
+            m_gunMesh.localPosition = Vector3.zero;
             m_gunMesh.localRotation = Quaternion.identity;
             m_gunShootEffect = m_gunMesh.Search("flame_effect").GetComponent<ParticleSystem>();
             m_gunShootEffectScript = m_gunShootEffect.GetComponent<ParticleSystemColider>();
@@ -49,7 +49,7 @@ public class FlamethrowerGun : GunBase
         {
             // Clearing the flag after damage means one hit per reported collision; collisions
             // between updates coalesce.
-            DoDamage(m_gunShootEffectScript.m_collider, new Vector3(0.0f,0.0f,0.0f));
+            DoDamage(m_gunShootEffectScript.m_collider, Vector3.zero);
             m_gunShootEffectScript.m_colided = false;
         }
     }

@@ -178,7 +178,7 @@ public class DiskGun : GunBase
                 AudioSource audioS = diskAmmoData.ammo_mesh.gameObject.GetComponent<AudioSource>();
                 audioS.Stop();
                 audioS.Play();
-                DoDamage(diskAmmoData.ammoScript.m_collider, new Vector3(0.0f, 0.0f, 0.0f));
+                DoDamage(diskAmmoData.ammoScript.m_collider, Vector3.zero);
                 Rigidbody body = diskAmmoData.ammo.transform.GetComponentInChildren<Rigidbody>();
                 // Reflects the travel direction about the contact vector from the ammo script and
                 // adds half of it as an instant velocity change.
@@ -206,11 +206,11 @@ public class DiskGun : GunBase
         Rigidbody body = disk_st.ammo.transform.GetComponentInChildren<Rigidbody>();
         // enable kinetic
         body.isKinematic = true;
-        disk_st.ammo_mesh.localPosition = new Vector3(0f, 0f, 0f);
+        disk_st.ammo_mesh.localPosition = Vector3.zero;
         disk_st.ammo_mesh.localRotation = Quaternion.identity;
         disk_st.available = true;
         disk_st.shootedTimer = 0.0f;
-        disk_st.direction = new Vector3(0f, 0f, 0f);
+        disk_st.direction = Vector3.zero;
         if (null != disk_st.trail_effect)
         {
             disk_st.trail_effect.Stop();

@@ -23,7 +23,7 @@ public class Ammo_st
         ammo = null;
         shootedTimer  = 0;
         available = false;
-        direction = new Vector3(0, 0, 0);
+        direction = Vector3.zero;
     }
 }
 
@@ -87,7 +87,7 @@ public class GunAmmoDataPool
                 }
                
                 ammoData.shootedTimer = 0;
-                ammoData.direction = new Vector3(0, 0, 0);
+                ammoData.direction = Vector3.zero;
                 // Each handout lowers the shown ammo count and refreshes the gun UI.
                 ammoLeft--;
                 InGameUIController.UpdateActiveGun();

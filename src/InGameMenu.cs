@@ -18,7 +18,7 @@ public class InGameMenu : MonoBehaviour
     {
         menuRectangle = GetComponent<RectTransform>();
         // Starts collapsed, so the first open grows it from zero.
-        menuRectangle.localScale = new Vector3(0, 0, 0);
+        menuRectangle.localScale = Vector3.zero;
 
         //continue
         continueBtTransform = transform.Search("Continue");

@@ -14,9 +14,9 @@ public class InGameMenuManager : MonoBehaviour
     RectTransform menuRectangle;
     private void Awake()
     {
-        transform.position = new Vector3(0, 0, 0);
+        transform.position = Vector3.zero;
         menuRectangle = GetComponent<RectTransform>();
-        menuRectangle.localPosition = new Vector3(0, 0, 0);
+        menuRectangle.localPosition = Vector3.zero;
 
         loadingText = transform.Search("loadingText");
         loadingText.gameObject.SetActive(false);

@@ -32,13 +32,13 @@ public class Joystick : MonoBehaviour {
 	void Awake () {
 		// These statics are shared by every Joystick instance and are written by touch-handling
 		// code elsewhere.
-		transform.localPosition =  new Vector2(0, 0);
+		transform.localPosition =  Vector2.zero;
 		joystickRectTransform = transform.GetComponent<RectTransform>();
 		backgroundImageRectTransform = backgroundImage.transform.GetComponent<RectTransform>();
 		buttonImageRectTransform = buttonImage.transform.GetComponent<RectTransform>();
 		m_Joy_pos_X = 0;
 		m_Joy_pos_Y = 0;
-		m_startTouchPase = new Vector2 (0, 0);
+		m_startTouchPase = Vector2.zero;
 
 
 

@@ -60,7 +60,7 @@ public class LaserWall : MonoBehaviour
                 // the beam changes length.
                 renderer1.material.mainTextureScale = new Vector2(distance, renderer1.material.mainTextureScale.y);
                 if(renderer1.material.mainTextureOffset.x < -90) {
-                    renderer1.material.mainTextureOffset = new Vector2(0, 0);
+                    renderer1.material.mainTextureOffset = Vector2.zero;
                 }
 
                 plane2.localScale  = new Vector3(distance / 10f, plane2.localScale.y, plane2.localScale.z);
@@ -68,7 +68,7 @@ public class LaserWall : MonoBehaviour
                 renderer2.material.mainTextureOffset = new Vector2(renderer2.material.mainTextureOffset.x - 0.1f, 0);
                 renderer2.material.mainTextureScale = new Vector2(distance, renderer2.material.mainTextureScale.y);
                 if(renderer2.material.mainTextureOffset.x < -90) {
-                    renderer2.material.mainTextureOffset = new Vector2(0, 0);
+                    renderer2.material.mainTextureOffset = Vector2.zero;
                 }
             }
         }

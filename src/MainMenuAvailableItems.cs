@@ -65,7 +65,7 @@ public class MainMenuAvailableItems : MonoBehaviour {
 				GameObject img = (GameObject)Instantiate (Resources.Load ("Prefabs/Art/other/lock"));
 				img.transform.parent = levels [i].gameObject.transform;
 				lockIcons.Add (img);
-				img.transform.localPosition = new Vector3(0f, 0f, 0f);
+				img.transform.localPosition = Vector3.zero;
 			}
 		}
 	}

@@ -24,7 +24,7 @@ public class Menu : MonoBehaviour {
 		_canvasGroup = GetComponent<CanvasGroup>();
 		var rectTransform = GetComponent<RectTransform>();
 		// Zeroing both offsets stretches the panel to fill its parent's anchors.
-		rectTransform.offsetMax = rectTransform.offsetMin = new Vector2(0,0);
+		rectTransform.offsetMax = rectTransform.offsetMin = Vector2.zero;
 	}
 
 	public void Update()

@@ -18,7 +18,7 @@ public class PlasmaGun : GunBase
             GameObject gun_object = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/gunsMesh/PlasmaGun"));
             m_gunMesh = gun_object.transform;
             m_gunMesh.transform.parent = GunsParrentObj;
-            m_gunMesh.localPosition = new Vector3(0f, 0f, 0f);
+            m_gunMesh.localPosition = Vector3.zero;
             m_gunMesh.localRotation = Quaternion.identity;
             m_gunShootEffect = m_gunMesh.Search("gunFire").GetComponent<ParticleSystem>();
             gunShootAudio = m_gunMesh.GetComponent<AudioSource>();

@@ -67,7 +67,7 @@ public class PlayerHealth : MonoBehaviour
 		
 		if(damaged)	{
 			damageImage.color = new Color(1f, 0f, 0f, 0.7f);
-			damageImageOil.color = new Color(1f, 0f, 0f, 1f);
+			damageImageOil.color = Color.red;
 			playerDamageAudio.Stop();
 			playerDamageAudio.Play();
 			damageImageOil.gameObject.SetActive(true);

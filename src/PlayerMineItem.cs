@@ -18,7 +18,7 @@ public class PlayerMineItem : MonoBehaviour {
 		
 		// Starts at zero scale and grows 0.1 per physics step, reaching full size after about 11
 		// steps.
-		transform.localScale = new Vector3 (0, 0, 0);
+		transform.localScale = Vector3.zero;
 	}
 
 	void FixedUpdate () {

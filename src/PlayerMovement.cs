@@ -52,7 +52,7 @@ public class PlayerMovement : MonoBehaviour {
 	}
 
 	void Turning () {
-		if (movement != new Vector3 (0f,0f,0f)) {
+		if (movement != Vector3.zero) {
 			newRotation = Quaternion.LookRotation (movement);
 			playerRigidbody.MoveRotation (newRotation);
 			if(!playerMoveAudio.isPlaying) {

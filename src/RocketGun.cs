@@ -90,7 +90,7 @@ public class RocketGun : GunBase
                 rocketAmmoData.hit_effect.Play();
                 // The collider recorded by the ammo script is used; the zero vector only moves the
                 // hit effect.
-                DoDamage(rocketAmmoData.ammoScript.m_collider, new Vector3(0.0f,0.0f,0.0f));
+                DoDamage(rocketAmmoData.ammoScript.m_collider, Vector3.zero);
                 rocketAmmoData.ammoScript.m_colided = false;
             }
             else
@@ -109,7 +109,7 @@ public class RocketGun : GunBase
     {
         rocket_st.available = true;
         rocket_st.shootedTimer = 0.0f;
-        rocket_st.direction = new Vector3(0f, 0f, 0f);
+        rocket_st.direction = Vector3.zero;
         if (null != rocket_st.trail_effect)
         {
             rocket_st.trail_effect.Stop();

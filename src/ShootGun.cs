@@ -20,7 +20,7 @@ public class ShootGun : GunBase
             GameObject gun_object = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/gunsMesh/ShootGun"));
             m_gunMesh = gun_object.transform;
             m_gunMesh.transform.parent = GunsParrentObj;
-            m_gunMesh.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+            m_gunMesh.localPosition = Vector3.zero;
             m_gunMesh.localRotation = Quaternion.Euler(0.0f,-90.0f,0.0f);
             m_gunShootEffect = m_gunMesh.Search("gunFire").GetComponent<ParticleSystem>();
             m_gunShootBulletsEffect = m_gunMesh.Search("gunHitEffect").GetComponent<ParticleSystem>();
@@ -54,7 +54,7 @@ public class ShootGun : GunBase
         // Damages one collider per update via the flag set by the particle script.
         if (null != m_gunShootEffectScript && m_gunShootEffectScript.m_colided == true)
         {
-            DoDamage(m_gunShootEffectScript.m_collider, new Vector3(0.0f, 0.0f, 0.0f));
+            DoDamage(m_gunShootEffectScript.m_collider, Vector3.zero);
             m_gunShootEffectScript.m_colided = false;
         }
     }

@@ -25,7 +25,7 @@ public class SpawnEnemy : MonoBehaviour
         {
             GameObject enemyPref = SpawnEnemy.createEnemy(type);
             enemyPref.transform.parent = this.transform;
-            enemyPref.transform.localPosition = new Vector3(0, 0, 0);
+            enemyPref.transform.localPosition = Vector3.zero;
             // An activation distance of 0 keeps a held enemy inactive until Spawn raises it.
             enemyPref.GetComponent<EnemyActivation>().distanceToActivate = 0;
             enemyes.Add(enemyPref);
@@ -69,7 +69,7 @@ public class SpawnEnemy : MonoBehaviour
             // Raising the activation distance to 20 lets EnemyActivation wake the enemy within the
             // next second. Enemies leave in the same order as validChoices.
             enemyes[0].GetComponent<EnemyActivation>().distanceToActivate = 20;
-            enemyes[0].transform.localPosition = new Vector3(0, 0, 0);
+            enemyes[0].transform.localPosition = Vector3.zero;
             enemyes.RemoveAt(0);
         }
     }

@@ -16,7 +16,7 @@ public class shiftTexture : MonoBehaviour {
 		// The offset only grows, so this reset to zero is never reached while the offset is
 		// positive.
 		if (material.material.mainTextureOffset.y < -90) {
-					material.material.mainTextureOffset = new Vector2 (0, 0);
+					material.material.mainTextureOffset = Vector2.zero;
 				}
 	}
 }

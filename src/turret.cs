@@ -46,7 +46,7 @@ public class turret : EnemyShooter {
 		playGunSound();
 
 		// Reset body rotation each frame so only the head turns.
-		transform.localRotation = Quaternion.Euler(0, 0, 0);
+		transform.localRotation = Quaternion.identity;
 
 		if (m_playerDistance < attackRange && isPlayerVisible()) {
 
