@@ -44,7 +44,7 @@ public class BuyPannel : MonoBehaviour
 
     public void LoadGunDamage(string l_damage)
     {
-        damage.text = "Damage: " + l_damage.ToString();
+        damage.text = "Damage: " + l_damage;
     }
 
     public void LoadGunPrice(int l_price)

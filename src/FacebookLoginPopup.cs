@@ -13,7 +13,7 @@ public class FacebookLoginPopup : MonoBehaviour
 
     private void Start()
     {
-        s_MainMenuAvailableItems = FindObjectOfType<MainMenuAvailableItems>().GetComponent<MainMenuAvailableItems>();
+        s_MainMenuAvailableItems = FindObjectOfType<MainMenuAvailableItems>();
         timer = 0;
         popupTimerStart = false;
     }

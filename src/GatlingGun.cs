@@ -49,16 +49,15 @@ public class GatlingGun : GunBase
         }
 
         // Aiming rotates the gun transform itself, so the new direction persists for later shots.
-        Transform parrent = m_gun;
         if (Persistence.currentProfiles.user.optionsConfiguration == 1 
         && null != m_attachedObject.GetComponent<PlayerHealth>() )
         {
-            parrent.LookAt(PlayerShooting.hitTouchPoint);
+            m_gun.LookAt(PlayerShooting.hitTouchPoint);
         }
 
         //Since the effect is particle object, the hitPoint should be calculated seperately
-        shootRay.origin = parrent.position;
-        shootRay.direction = parrent.forward;
+        shootRay.origin = m_gun.position;
+        shootRay.direction = m_gun.forward;
         // On a miss nothing is damaged but the cooldown still resets.
         if (Physics.Raycast(shootRay, out m_shootHit, m_range, shootableMask))
         {

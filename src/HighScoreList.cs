@@ -11,7 +11,7 @@ public class HighScoreList : MonoBehaviour
 
     void Start()
     {
-        gridWithOurElements = transform.Search("GridWithOurElements").GetComponent<Transform>();
+        gridWithOurElements = transform.Search("GridWithOurElements");
 
         foreach (var user in Persistence.currentProfiles.user.highScores)
         {

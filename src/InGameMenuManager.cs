@@ -28,7 +28,7 @@ public class InGameMenuManager : MonoBehaviour
             nextLevel = nextLevelBt.GetComponent<Button>();
             nextLevel.onClick.AddListener(() =>
             {
-                loadLevel(); ;
+                loadLevel();
             });
         }
     }
@@ -38,7 +38,7 @@ public class InGameMenuManager : MonoBehaviour
         // Pausing sets timeScale to 0; the menu scaling still runs in Update, since it doesn't use
         // deltaTime.
         Time.timeScale = 0;
-        InGameMenu componentMenu = (menu.GetComponent<InGameMenu>());
+        InGameMenu componentMenu = menu.GetComponent<InGameMenu>();
         componentMenu.openMenu = true;
         componentMenu.gameObject.SetActive(true);
     }
@@ -72,7 +72,7 @@ public class InGameMenuManager : MonoBehaviour
     {
         // No check is made here; the button is disabled at zero continues in InGameMenu.
         Persistence.currentProfiles.user.continueItems--;
-        InGameMenu componentMenu = (transform.Search("DieMenu").GetComponent<InGameMenu>());
+        InGameMenu componentMenu = transform.Search("DieMenu").GetComponent<InGameMenu>();
         Time.timeScale = 1;
         GameObject Player = GameObject.FindGameObjectWithTag("Player");
 
@@ -107,7 +107,7 @@ public class InGameMenuManager : MonoBehaviour
 
     public void CloseMenu(Transform menu)
     {
-        InGameMenu componentMenu = (menu.GetComponent<InGameMenu>());
+        InGameMenu componentMenu = menu.GetComponent<InGameMenu>();
         Time.timeScale = 1;
         componentMenu.openMenu = false;
         componentMenu.gameObject.SetActive(false);

@@ -58,18 +58,17 @@ public class LaserGun : GunBase
         gunShootAudio.Stop();
         base.Shoot();
 
-        Transform parrent = m_gun;
         // Option 1 aims the muzzle at the touch point, only for the player.
         if(Persistence.currentProfiles.user.optionsConfiguration == 1
         && null != m_attachedObject.GetComponent<PlayerHealth>())
         {
-            parrent.LookAt(PlayerShooting.hitTouchPoint);
+            m_gun.LookAt(PlayerShooting.hitTouchPoint);
         }
 
         gunLine.enabled = true;
-        gunLine.SetPosition(0, parrent.position);
-        shootRay.origin = parrent.position;
-        shootRay.direction = parrent.forward;
+        gunLine.SetPosition(0, m_gun.position);
+        shootRay.origin = m_gun.position;
+        shootRay.direction = m_gun.forward;
         //Since the effect is one object, the hitPoint should be calculated seperately
         if (Physics.Raycast(shootRay, out m_shootHit, m_range, shootableMask))
         {

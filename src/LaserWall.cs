@@ -19,9 +19,9 @@ public class LaserWall : MonoBehaviour
   
     void Start() {
         shootableMask = LayerMask.GetMask("Shootable");
-        startPoint = base.gameObject.transform.Search("startPoint");
-        plane1 = base.gameObject.transform.Search("plane1");
-        plane2 = base.gameObject.transform.Search("plane2");
+        startPoint = transform.Search("startPoint");
+        plane1 = transform.Search("plane1");
+        plane2 = transform.Search("plane2");
         m_player = GameObject.FindGameObjectWithTag("Player");
 
         laserPathFollower = transform.GetComponent<PathFollower>();

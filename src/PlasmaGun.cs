@@ -37,15 +37,14 @@ public class PlasmaGun : GunBase
         isShootingTimer = 0f;
         base.Shoot();
 
-        Transform parrent = m_gun;
         if (Persistence.currentProfiles.user.optionsConfiguration == 1
         && null != m_attachedObject.GetComponent<PlayerHealth>())
         {
-            parrent.LookAt(PlayerShooting.hitTouchPoint);
+            m_gun.LookAt(PlayerShooting.hitTouchPoint);
         }        
         
-        shootRay.origin = parrent.position;
-        shootRay.direction = parrent.forward;
+        shootRay.origin = m_gun.position;
+        shootRay.direction = m_gun.forward;
         if (Physics.Raycast(shootRay, out m_shootHit, m_range, shootableMask))
         {
             

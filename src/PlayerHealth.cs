@@ -43,9 +43,9 @@ public class PlayerHealth : MonoBehaviour
 		Transform dieExplosion = transform.Search("dieExplosion");
 		if(dieExplosion == null)
 		{
-			GameObject aux = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/fire/die_explosion"));
-			aux.transform.parent = this.transform;
-			m_die_explosion = aux.GetComponent<ParticleSystem>();
+			GameObject explosion = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/fire/die_explosion"));
+			explosion.transform.parent = this.transform;
+			m_die_explosion = explosion.GetComponent<ParticleSystem>();
 		}
 		else
 		{
@@ -97,7 +97,7 @@ public class PlayerHealth : MonoBehaviour
 		yield return new WaitForSeconds(2f);
 		
 		Transform pauseMenu = GameObject.FindGameObjectWithTag("InGameMenu").transform;
-		Transform DieMenu = pauseMenu.Search("DieMenu").transform;
+		Transform DieMenu = pauseMenu.Search("DieMenu");
 		InGameMenu DieMenuInGameMenu = DieMenu.GetComponent<InGameMenu> ();
 		DieMenu.gameObject.SetActive (true);
 		DieMenuInGameMenu.openMenu = true;

@@ -49,10 +49,10 @@ public class PlayerShooting : MonoBehaviour
 		// Each gun the profile owns is built once. When the factory returns null that gun is
 		// skipped, which can leave the list empty.
 		foreach (int gunType in Persistence.currentProfiles.user.availableGuns) {
-			GunBase aux = GunFactory.createGun((GUNTYPE)gunType, this.transform);
-			if(aux != null)
+			GunBase gun = GunFactory.createGun((GUNTYPE)gunType, this.transform);
+			if(gun != null)
 			{
-				m_attachedGuns.Add(aux);
+				m_attachedGuns.Add(gun);
 			}
 		}
 	}
@@ -95,7 +95,7 @@ public class PlayerShooting : MonoBehaviour
 			if (shootTuchId != -1) {
 				Ray camRay = Camera.main.ScreenPointToRay (touch.position);
 					if (Physics.Raycast (camRay, out TouchMaskHit, camRayLength, touchMask)) {
-						hitTouchPoint = new Vector3 (TouchMaskHit.point.x, TouchMaskHit.point.y, TouchMaskHit.point.z);
+						hitTouchPoint = TouchMaskHit.point;
 						// Y is flattened to 0 so the head only turns around the vertical axis.
 						Vector3 headTarget = new Vector3 (TouchMaskHit.point.x, 0f, TouchMaskHit.point.z);
 						playerHead.LookAt (headTarget);

@@ -5,7 +5,7 @@ public class checkPoint : MonoBehaviour {
     public static Transform lastCheckPoint = null;
     void OnTriggerEnter(Collider col) {
         if(col.gameObject.tag == "Player") {
-            lastCheckPoint = base.transform;
+            lastCheckPoint = transform;
         }
     }
 }

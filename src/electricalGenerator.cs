@@ -13,8 +13,8 @@ public class electricalGenerator : MonoBehaviour {
     // Update is called once per frame
     void Update () {
         // The lookups run every frame. The door unlocks once both explosion children are gone.
-        plane1 = base.gameObject.transform.Search("explosion1");
-        plane2 = base.gameObject.transform.Search("explosion2");
+        plane1 = transform.Search("explosion1");
+        plane2 = transform.Search("explosion2");
 
         if( null == plane1 && null == plane2) {
             door.GetComponent<Door>().isLoked = false;

@@ -83,7 +83,6 @@ public class mine : MonoBehaviour {
             colPlayer = col;
             mesh.gameObject.SetActive(true);
             mineIsActivated = true;
-            playerInRange = true;
             detonationTime = validChoices[Random.Range( 0 , validChoices.Length )];
 
             // The body colour shows the chosen delay: red is the shortest and yellow the longest.
