@@ -78,15 +78,15 @@ public class InGameUIController : MonoBehaviour
 
                     if(gunName.text == "DiskGun")
                     {
-                        LayoutElement a = gunAvailableAmmoList[i].GetComponent<LayoutElement>();
-                        a.minWidth = 13f;
-                        a.preferredWidth = 13f;
+                        LayoutElement ammoLayout = gunAvailableAmmoList[i].GetComponent<LayoutElement>();
+                        ammoLayout.minWidth = 13f;
+                        ammoLayout.preferredWidth = 13f;
                     }
                      if (gunName.text == "RocketGun")
                     {
-                        LayoutElement a = gunAvailableAmmoList[i].GetComponent<LayoutElement>();
-                        a.minWidth = 23f;
-                        a.preferredWidth = 23f;
+                        LayoutElement ammoLayout = gunAvailableAmmoList[i].GetComponent<LayoutElement>();
+                        ammoLayout.minWidth = 23f;
+                        ammoLayout.preferredWidth = 23f;
                     }
                 }
                 else

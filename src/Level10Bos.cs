@@ -33,9 +33,9 @@ public class Level10Bos : bug_enemy {
         // does nothing.
         for (int i = 0; i < 30; i++)
         {
-            GameObject t = (GameObject)Instantiate(Resources.Load("Prefabs/enemy/bugMeleEnemyActivated"), transform.position, transform.rotation);
-            t.SetActive(false);
-            bugs.Add(t);
+            GameObject bug = (GameObject)Instantiate(Resources.Load("Prefabs/enemy/bugMeleEnemyActivated"), transform.position, transform.rotation);
+            bug.SetActive(false);
+            bugs.Add(bug);
         }
     }
 
@@ -111,12 +111,12 @@ public class Level10Bos : bug_enemy {
             // units in front of the boss.
             if (timeToSpawn > 80)
             {
-                Vector3 vect = transform.position + transform.forward * 3;
+                Vector3 spawnPosition = transform.position + transform.forward * 3;
                 // Y is forced to 0 so minions start on the ground, whatever the boss height.
-                vect = new Vector3(vect.x, 0, vect.z);
+                spawnPosition = new Vector3(spawnPosition.x, 0, spawnPosition.z);
                 if (bugs.Count > 0)
                 {
-                    bugs[0].transform.position = vect;
+                    bugs[0].transform.position = spawnPosition;
                     bugs[0].transform.rotation = transform.rotation;
                     bugs[0].SetActive(true);
                     // Taking the minion out of the list means each pooled bug is used only once.

@@ -7,10 +7,10 @@ public class RandomForceToObj : MonoBehaviour {
     float[] validForceChoices = {100f};
 
     void Awake() {
-        StartCoroutine(activateEnemy());
+        StartCoroutine(applyRandomForce());
     }
 
-    IEnumerator activateEnemy() {
+    IEnumerator applyRandomForce() {
         while(true) {
           // The x and z values are each picked from the list, and y rises with the object's
           // height. The force is applied at the centre, so it adds no torque.

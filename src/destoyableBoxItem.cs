@@ -8,14 +8,14 @@ public class destoyableBoxItem : MonoBehaviour {
     public ITEM_TYPE type;
     Transform mesh;
     Transform itemText;
-    private InGameUIController tmpInGameMenuManager;
+    private InGameUIController inGameUIController;
 
     void Awake() {
         mesh = transform.Search("mesh");
         // The text lives under the parent so it outlives this object, which is deactivated on
         // pickup.
         itemText = transform.parent.Search("ItemText");
-        tmpInGameMenuManager = GameObject.FindGameObjectWithTag("SceneContainer").transform.Search("HUDCanvas").GetComponent<InGameUIController>();
+        inGameUIController = GameObject.FindGameObjectWithTag("SceneContainer").transform.Search("HUDCanvas").GetComponent<InGameUIController>();
     }
 
     void Update() {
@@ -67,7 +67,7 @@ public class destoyableBoxItem : MonoBehaviour {
             // KeyValuePair is immutable, so the count is raised by adding a fresh pair.
             pair = new KeyValuePair<int, int>((int)ITEMTYPE.PULSE_ITEM,pair.Value+1);
             Persistence.currentProfiles.user.availableItems.Add(pair);
-            tmpInGameMenuManager.nextPlayerItem();
+            inGameUIController.nextPlayerItem();
         } else if(type == ITEM_TYPE.speed) {
             itemText.gameObject.SetActive(true);
             itemText.GetComponent<TextMesh>().text = "+ 1 speed";
@@ -84,7 +84,7 @@ public class destoyableBoxItem : MonoBehaviour {
 
             pair = new KeyValuePair<int, int>((int)ITEMTYPE.SPEED_ITEM,pair.Value+1);
             Persistence.currentProfiles.user.availableItems.Add(pair);
-            tmpInGameMenuManager.nextPlayerItem();
+            inGameUIController.nextPlayerItem();
         } else if(type == ITEM_TYPE.plasmaGun) {
             itemText.gameObject.SetActive(true);
             itemText.GetComponent<TextMesh>().text = "plasma gun";

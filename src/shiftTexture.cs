@@ -9,14 +9,14 @@ public class shiftTexture : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		Renderer material = transform.GetComponent<Renderer>();
+		Renderer renderer = transform.GetComponent<Renderer>();
 		// Scrolls the texture 0.005 UV units per frame, so the speed depends on frame rate and not
 		// on time.
-		material.material.mainTextureOffset = new Vector2 (0, material.material.mainTextureOffset.y + 0.005f);
+		renderer.material.mainTextureOffset = new Vector2 (0, renderer.material.mainTextureOffset.y + 0.005f);
 		// The offset only grows, so this reset to zero is never reached while the offset is
 		// positive.
-		if (material.material.mainTextureOffset.y < -90) {
-					material.material.mainTextureOffset = Vector2.zero;
+		if (renderer.material.mainTextureOffset.y < -90) {
+					renderer.material.mainTextureOffset = Vector2.zero;
 				}
 	}
 }
